@@ -22,8 +22,8 @@ public static class Scenes {
 		world.bottom = 0;
 		world.top = 230;
 		world.ranFillPercent = fillPercent;
-		world.rockPrefab = Body("Rock", "Rocks", inScene: false).With<Rock>();
-		world.rockPrefab.GetComponent<Rock>().bombDrop = Body("BombPickUp", "BombPickUp", inScene: false);
+		world.rockPrefab = Body("Rock", "Rocks", inScene: false);
+		world.rockPrefab.AddComponent<Rock>().bombDrop = Body("BombPickUp", "BombPickUp", inScene: false);
 		world.landslidePrefab = Body("Landslide", "Landslides", inScene: false);
 		world.eggsPrefab = Body("Eggs", "ScoreUp", inScene: false);
 		world.speedUpPrefab = Body("SpeedUp", "SpeedUp", inScene: false);
@@ -43,9 +43,9 @@ public static class Scenes {
 		tile.transform.position = new Vector3(0, 0, 7);
 		tank.AddComponent<Background>().reference = tile.transform;
 
-		var antLion = Body("AntLion", "AntLion", 0, -20).With<SpriteRenderer>().With<AntLionHitBox>();
+		var antLion = Body("AntLion", "AntLion", 0, -20).With<SpriteRenderer>();
 		antLion.AddComponent<Rigidbody2D>().drag = 2;
-		antLion.GetComponent<AntLionHitBox>().speedMult = force;
+		antLion.AddComponent<AntLionHitBox>().speedMult = force;
 		var lion = antLion.AddComponent<AntLion>();
 		lion.ant = tank;
 		lion.sandAttack = Body("Sand", "Danger", inScene: false).With<Sand>();

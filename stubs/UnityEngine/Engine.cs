@@ -6,7 +6,7 @@ using System.Linq;
 namespace UnityEngine {
 	/// <summary>Runs what Unity would: the scenes registered by name and one frame at a time at 60 frames a second.</summary>
 	public static class Engine {
-		public const float frameTime = 1f / 60;
+		const float frameTime = 1f / 60;
 		/// <summary>The builders that fill a scene with its objects, by the scene's name.</summary>
 		public static readonly Dictionary<string, Action> scenes = new();
 		public static readonly List<GameObject> objects = new();
@@ -40,6 +40,7 @@ namespace UnityEngine {
 			if(requested != null) {
 				Load(requested);
 			}
+			// What this frame put in the scene has started before the scene is shown.
 			Start();
 		}
 
