@@ -38,6 +38,11 @@ public class GameTests {
 		}
 	}
 
+	static void HitByTheAntLion() {
+		Lion.transform.position = Tank.transform.position;
+		Engine.Frame();
+	}
+
 	static int Count(string tag) => Engine.objects.Count(o => o.tag == tag);
 	static int Bombs => Engine.objects.Count(o => o.GetComponent<Bomb>() != null);
 	static Text Label(string name) => GameObject.Find(name).GetComponent<Text>();
@@ -192,20 +197,17 @@ public class GameTests {
 	[Fact]
 	public void AHitThrowsTheTankUpAndDropsABombThenIsIgnoredForAWhileAndLosesWithNoneLeft() {
 		Empty();
-		Lion.transform.position = Tank.transform.position;
-		Engine.Frame();
+		HitByTheAntLion();
 		Assert.Equal(2, Player.bombCount);
 		Assert.Equal(Tank.transform.position, Engine.objects.Single(o => o.GetComponent<Bomb>() != null).transform.position);
 		Assert.True(Player.getVel().y > 0);
 
 		Run(50);
 		Player.bombCount = 0;
-		Lion.transform.position = Tank.transform.position;
-		Engine.Frame();
+		HitByTheAntLion();
 		Assert.Equal(0, Player.getState());
 		Run(50);
-		Lion.transform.position = Tank.transform.position;
-		Engine.Frame();
+		HitByTheAntLion();
 		Assert.Equal(2, Player.getState());
 		Assert.Equal(new Vector3(0, -150, 0), Tank.transform.position);
 		Assert.False(Tank.GetComponent<SpriteRenderer>().enabled);
@@ -225,8 +227,7 @@ public class GameTests {
 	public void ALossStopsTimeShowsTheEndTextsAndSpaceRestarts() {
 		Empty();
 		Player.bombCount = 0;
-		Lion.transform.position = Tank.transform.position;
-		Engine.Frame();
+		HitByTheAntLion();
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(Label("LoseText").enabled && Label("RestartText").enabled && Label("DisplayScoreText").enabled);
 		Assert.False(Label("WinText").enabled);
@@ -275,7 +276,7 @@ public class GameTests {
 	[Fact]
 	public void TwoRocksTouchedAtOnceBlockTheTank() {
 		Empty();
-		var pushed = Place(World.rockPrefab, 1.5f, -5.6f);
+		Place(World.rockPrefab, 1.5f, -5.6f);
 		var blocking = Place(World.rockPrefab, 1.5f, -4.4f);
 		Run(100, "right");
 		Assert.Equal(1.5f, X(blocking));
