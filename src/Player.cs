@@ -53,6 +53,12 @@ public class Player : MonoBehaviour {
 	private int iFrames;
 
 	private int state;
+	/// <summary>
+	/// A space press from a frame that ran no physics step, kept for the next step; stepped tells
+	/// Update that a step of this frame has already seen the press.
+	/// </summary>
+	private bool spacePressed;
+	private bool stepped;
 
 	// Use this for initialization
 	void Start () {
@@ -94,6 +100,14 @@ public class Player : MonoBehaviour {
         	displayScore.enabled = false;
         	render.enabled = false;
         }
+	}
+
+	void Update () {
+		// GetKeyDown lasts one rendered frame, and not every frame runs a physics step.
+		if(Input.GetKeyDown("space") && !stepped) {
+			spacePressed = true;
+		}
+		stepped = false;
 	}
 
     void updateInvincibility()
@@ -404,13 +418,15 @@ public class Player : MonoBehaviour {
         }
         // Allows at most one bomb every 5 physics steps, since the cooldown drops by one each
         // step.
-        if (Input.GetKeyDown("space") && bombCount > 0 && bombCooldown == 0)
+        if ((Input.GetKeyDown("space") || spacePressed) && bombCount > 0 && bombCooldown == 0)
         {
             bombCount--;
             displayBombText.text = "Bombs: " + bombCount.ToString();
             Instantiate(bomb, transform.position, Quaternion.identity);
             bombCooldown = 5;
         }
+        spacePressed = false;
+        stepped = true;
     }
     public Vector2 getVel() {
     	return vel;

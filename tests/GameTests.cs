@@ -19,6 +19,7 @@ public class GameTests {
 
 	static void Load(string scene) {
 		Time.timeScale = 1;
+		Time.fixedDeltaTime = 1f / 60;
 		Engine.Load(scene);
 	}
 
@@ -143,6 +144,13 @@ public class GameTests {
 		Assert.DoesNotContain(rock, Engine.objects);
 		Run(61);
 		Assert.Equal(0, Count("Explosion"));
+
+		// At Unity's 0.02 s step the first frame after a step runs none; a press there drops its bomb on the next step.
+		Empty();
+		Time.fixedDeltaTime = 0.02f;
+		Engine.Frame("space");
+		Engine.Frame();
+		Assert.Equal(1, Bombs);
 	}
 
 	[Fact]

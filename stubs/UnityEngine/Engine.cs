@@ -13,12 +13,14 @@ namespace UnityEngine {
 		public static string scene;
 		internal static string requested;
 		static HashSet<(Collider2D, Collider2D)> overlaps = new();
+		static float physicsBehind;
 
 		/// <summary>Empties the running scene and fills it with the builder registered under that name.</summary>
 		public static void Load(string name) {
 			var build = scenes[name];
 			objects.Clear();
 			overlaps.Clear();
+			physicsBehind = 0;
 			scene = name;
 			requested = null;
 			build();
@@ -28,10 +30,11 @@ namespace UnityEngine {
 		public static void Frame(params string[] keys) {
 			Input.Hold(keys);
 			Start();
-			if(Time.timeScale > 0) {
+			// As in Unity, a frame runs as many physics steps as fit in the time passed: none in some frames when a step is longer.
+			for(physicsBehind += Time.timeScale > 0 ? frameTime : 0; physicsBehind >= Time.fixedDeltaTime; physicsBehind -= Time.fixedDeltaTime) {
 				Send("FixedUpdate");
 				foreach(var body in objects.Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null)) {
-					body.Step(frameTime);
+					body.Step(Time.fixedDeltaTime);
 				}
 				Triggers();
 			}
@@ -103,6 +106,8 @@ namespace UnityEngine {
 
 	public static class Time {
 		public static float timeScale = 1;
+		/// <summary>The physics step; one a frame by default, Unity's own default of 0.02 s skips one frame in six.</summary>
+		public static float fixedDeltaTime = 1f / 60;
 	}
 
 	public static class Application {
