@@ -36,7 +36,7 @@ public class GlobalVariables : MonoBehaviour {
 				loseText.enabled = true;
 			}
 			if(Input.GetKeyDown("space")) {
-				SceneManager.LoadScene("StartScreen");;
+				SceneManager.LoadScene("StartScreen");
 			}
 		}
 	}
