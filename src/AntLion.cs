@@ -61,14 +61,14 @@ public class AntLion : MonoBehaviour {
 			render.flipY = false;
 		}
 		transform.eulerAngles = Vector3.forward * angleDif;
-		Vector2 pos = (Vector2)transform.position;
+		Vector2 pos = transform.position;
 		// Only x changes, by 0.05 units per step toward the ant.
 		if(difX > 0) {
 			pos.x -= 0.05f;
 		} else if (difX < 0) {
 			pos.x += 0.05f;
 		}
-		transform.position = (Vector3)pos;
+		transform.position = pos;
 	}
 
 	void throwSand() {
