@@ -6,7 +6,7 @@ using System.Linq;
 namespace UnityEngine {
 	/// <summary>Runs what Unity would: the scenes registered by name and one frame at a time at 60 frames a second.</summary>
 	public static class Engine {
-		const float frameTime = 1f / 60;
+		internal const float frameTime = 1f / 60;
 		/// <summary>The builders that fill a scene with its objects, by the scene's name.</summary>
 		public static readonly Dictionary<string, Action> scenes = new();
 		public static readonly List<GameObject> objects = new();
@@ -107,7 +107,7 @@ namespace UnityEngine {
 	public static class Time {
 		public static float timeScale = 1;
 		/// <summary>The physics step; one a frame by default, Unity's own default of 0.02 s skips one frame in six.</summary>
-		public static float fixedDeltaTime = 1f / 60;
+		public static float fixedDeltaTime = Engine.frameTime;
 	}
 
 	public static class Application {
